@@ -90,11 +90,10 @@ static class Stretchability
     /// </summary>
     public static int GetStretchedLength(List<Tile> tiles, int stretchability, int length)
     {
-        int stretchedLength = 0;
+        // Stretching keeps a prefix's tiles as they were, so the word ends just before the first
+        // letter that stretching keeps past it.
+        List<Tile> unstretchedTiles = ApplyStretching(tiles, stretchability);
 
-        while (stretchedLength < tiles.Count && ApplyStretching(tiles.Take(stretchedLength + 1).ToList(), stretchability).Count <= length)
-            stretchedLength++;
-
-        return stretchedLength;
+        return unstretchedTiles.Count <= length ? tiles.Count : tiles.IndexOf(unstretchedTiles[length]);
     }
 }
