@@ -15,37 +15,31 @@ class Util
         // ToList copies the list, so the caller's list is never changed.
         List<Item> newItems = items.ToList();
 
-        Item memory = newItems.Find(item => item is RandomAccessMemory);
-        Item snapshot = newItems.Find(item => item is Snapshot);
-        List<Item> stitches = newItems.Where(item => item is Frankenstein).ToList();
-        Item cube = newItems.Find(item => item is IceCube);
+        RandomAccessMemory memory = newItems.Find(item => item is RandomAccessMemory) as RandomAccessMemory;
+        Snapshot snapshot = newItems.Find(item => item is Snapshot) as Snapshot;
+        List<Frankenstein> stitches = newItems.OfType<Frankenstein>().ToList();
+        IceCube cube = newItems.Find(item => item is IceCube) as IceCube;
 
         if (memory != null)
         {
-            RandomAccessMemory castMemory = memory as RandomAccessMemory;
-            newItems.AddRange(castMemory.ItemsInMemory);
+            newItems.AddRange(memory.ItemsInMemory);
         }
 
         if (snapshot != null)
         {
-            Snapshot castSnapshot = snapshot as Snapshot;
-
-            if (castSnapshot.SnapshottedItem != null)
-                newItems.Add(castSnapshot.SnapshottedItem);
+            if (snapshot.SnapshottedItem != null)
+                newItems.Add(snapshot.SnapshottedItem);
         }
 
         foreach (var stitch in stitches)
         {
-            Frankenstein castStitch = stitch as Frankenstein;
-            newItems.AddRange(castStitch.StitchedItems);
+            newItems.AddRange(stitch.StitchedItems);
         }
 
         if (cube != null)
         {
-            IceCube copiedCube = cube as IceCube;
-
-            if (copiedCube.FrozenItem != null)
-                newItems.Add(copiedCube.FrozenItem);
+            if (cube.FrozenItem != null)
+                newItems.Add(cube.FrozenItem);
         }
 
         return newItems;
