@@ -33,7 +33,7 @@ class Vocabulary_GetConcatenatedValidWordsFromTiles_Patch
         int stretchability = Stretchability.GetStretchability(currentInventoryCache);
         // The method is private and static, so it is reached by reflection and invoked with a null
         // instance.
-        MethodInfo TryGetAccumulatorWordFromTiles = AccessTools.Method(typeof(Vocabulary), "TryGetAccumulatorWordFromTiles", new System.Type[] { typeof(InventoryCache), typeof(IEnumerable<Tile>), typeof(GridData) });
+        MethodInfo tryGetAccumulatorWordFromTiles = AccessTools.Method(typeof(Vocabulary), "TryGetAccumulatorWordFromTiles", new System.Type[] { typeof(InventoryCache), typeof(IEnumerable<Tile>), typeof(GridData) });
 
         foreach (var accumulatorWord in accumulatorUppercaseWords)
         {
@@ -45,17 +45,17 @@ class Vocabulary_GetConcatenatedValidWordsFromTiles_Patch
             int stretchedLength = Stretchability.GetStretchedLength(tiles, stretchability, accumulatorWord.Length);
 
             List<Tile> firstHalfOfTiles = tiles.Take(stretchedLength).ToList();
-            string firstHalfWord = TryGetAccumulatorWordFromTiles.Invoke(null, new object[] { currentInventoryCache, Stretchability.ApplyStretching(firstHalfOfTiles, stretchability), gridData }) as string;
+            string firstHalfWord = tryGetAccumulatorWordFromTiles.Invoke(null, new object[] { currentInventoryCache, Stretchability.ApplyStretching(firstHalfOfTiles, stretchability), gridData }) as string;
 
             if (firstHalfWord != null)
             {
-                int idx = accumulatorUppercaseWords.IndexOf(accumulatorWord);
+                int pairIndex = accumulatorUppercaseWords.IndexOf(accumulatorWord);
                 currentInventoryCache.PertinentAccumulatorWords.Clear();
                 // The second half must match the lowercase partner of the same pair.
-                currentInventoryCache.PertinentAccumulatorWords.Add(accumulatorLowercaseWords[idx]);
+                currentInventoryCache.PertinentAccumulatorWords.Add(accumulatorLowercaseWords[pairIndex]);
 
-                firstHalfOfTiles = tiles.Skip(stretchedLength).ToList();
-                string secondHalfWord = TryGetAccumulatorWordFromTiles.Invoke(null, new object[] { currentInventoryCache, Stretchability.ApplyStretching(firstHalfOfTiles, stretchability), gridData }) as string;
+                List<Tile> secondHalfOfTiles = tiles.Skip(stretchedLength).ToList();
+                string secondHalfWord = tryGetAccumulatorWordFromTiles.Invoke(null, new object[] { currentInventoryCache, Stretchability.ApplyStretching(secondHalfOfTiles, stretchability), gridData }) as string;
 
                 if (secondHalfWord != null)
                 {
@@ -170,13 +170,12 @@ class Vocabulary_GetConcatenatedValidWordsFromTiles_Patch
             if (i <= 0 || endingOnUppercase || endingOnLowercase)
                 continue;
 
-            int index = i;
-            var firstHalfWords = Vocabulary.GetValidUpperAndLowerCaseWordsFromTiles(tiles.Take(index).ToList(), bossModifiers, gridData, currentInventoryCache);
+            var firstHalfWords = Vocabulary.GetValidUpperAndLowerCaseWordsFromTiles(tiles.Take(i).ToList(), bossModifiers, gridData, currentInventoryCache);
 
             if (firstHalfWords == null)
                 continue;
 
-            var secondHalfWords = Vocabulary.GetValidUpperAndLowerCaseWordsFromTiles(tiles.Skip(index).ToList(), bossModifiers, gridData, currentInventoryCache);
+            var secondHalfWords = Vocabulary.GetValidUpperAndLowerCaseWordsFromTiles(tiles.Skip(i).ToList(), bossModifiers, gridData, currentInventoryCache);
 
             if (secondHalfWords != null)
             {
