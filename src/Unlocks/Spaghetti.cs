@@ -32,8 +32,8 @@ class Spaghetti : Item
         // The multiplier sentence is shown only once it exceeds 1.
         if (UpgradeableComponents[1].VariableValue > 1)
         {
-            string otherString = string.Format("Repeated letters get {0}x{1}{0} TILE SCORE", GameStatics.ZeroWidthCharacter, UpgradeableComponents[1].VariableValue);
-            toReturn = string.Join(". ", toReturn, otherString);
+            string multiplierString = string.Format("Repeated letters get {0}x{1}{0} TILE SCORE", GameStatics.ZeroWidthCharacter, UpgradeableComponents[1].VariableValue);
+            toReturn = string.Join(". ", toReturn, multiplierString);
         }
 
         return toReturn;
